@@ -1,0 +1,9 @@
+namespace Evrerel
+{
+    /// <summary>
+    /// 账号类型
+    /// </summary>
+    public enum AccountType
+    {
+    }
+}
