@@ -39,6 +39,6 @@ namespace Evrerel
         /// </summary>
         [StringLength(100)]
         [Comment("描述")]
-        public string Description { get; set; } = null;
+        public string? Description { get; set; } = null;
       }
 }
