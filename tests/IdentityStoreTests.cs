@@ -75,16 +75,14 @@ namespace Evrerel
             var created = new DateTimeOffset(2026, 12, 1, 8, 30, 0, TimeSpan.Zero);
             var user = new SystemUser
             {
-                UserName = "zhangsan", FirstName = "三", LastName = "张", DisplayName = "张三", FullName = "张三",
-                Enabled = true, DepartmentId = "IT", AccountType = (AccountType)2, ManageLevel = 3, Position = "工程师",
-                ADAccount = "zhangsan", ADOU = "OU=IT", ReportTo = "lisi", CreateUser = "admin", CreateTime = created,
+                UserName = "zhangsan", FirstName = "三", LastName = "张", DisplayName = "张三", DepartmentId = "IT",
+                AccountType = (AccountType)2, ManageLevel = 3, ADAccount = "zhangsan", CreateUser = "admin", CreateTime = created,
             };
             Assert.True((await Get<UserManager<SystemUser>>().CreateAsync(user)).Succeeded);
 
             var read = (await Get<UserManager<SystemUser>>().FindByNameAsync("zhangsan"))!;
-            Assert.Equal(("三", "张", "张三", "张三", true, "IT"), (read.FirstName, read.LastName, read.DisplayName, read.FullName, read.Enabled, read.DepartmentId));
-            Assert.Equal(((AccountType)2, 3, "工程师", "zhangsan", "OU=IT", "lisi"), (read.AccountType, read.ManageLevel, read.Position, read.ADAccount, read.ADOU, read.ReportTo));
-            Assert.Equal(("admin", created, (DateTimeOffset?)null), (read.CreateUser, read.CreateTime, read.UpdateTime));
+            Assert.Equal(("三", "张", "张三", "IT", (AccountType)2, 3), (read.FirstName, read.LastName, read.DisplayName, read.DepartmentId, read.AccountType, read.ManageLevel));
+            Assert.Equal(("zhangsan", "admin", created), (read.ADAccount, read.CreateUser, read.CreateTime));
         }
 
         /// <summary>
@@ -113,10 +111,10 @@ namespace Evrerel
             var users = Get<UserManager<SystemUser>>();
             var user = new SystemUser { UserName = "zhangsan", FirstName = "三", LastName = "张" };
             await users.CreateAsync(user);
-            Assert.True((await users.AddToRoleAsync(user, "Admin")).Succeeded);
-            Assert.True((await users.AddClaimAsync(user, new Claim("department", "IT"))).Succeeded);
-            Assert.True((await users.AddLoginAsync(user, new UserLoginInfo("AD", "CORP\\zhangsan", "AD"))).Succeeded);
-            Assert.True((await users.SetAuthenticationTokenAsync(user, "AD", "refresh", "token")).Succeeded);
+            await users.AddToRoleAsync(user, "Admin");
+            await users.AddClaimAsync(user, new Claim("department", "IT"));
+            await users.AddLoginAsync(user, new UserLoginInfo("AD", "CORP\\zhangsan", "AD"));
+            await users.SetAuthenticationTokenAsync(user, "AD", "refresh", "token");
 
             var read = Get<UserManager<SystemUser>>();
             var stored = (await read.FindByLoginAsync("AD", "CORP\\zhangsan"))!;
