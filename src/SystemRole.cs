@@ -30,7 +30,7 @@ namespace Evrerel
         {
             // Same id rule as the parameterless constructor, so both ways of creating a role
             // produce keys in the same format.
-            this.Id = Guid.CreateVersion7().ToString().ToUpper(); ;
+            this.Id = Guid.CreateVersion7().ToString().ToUpper();
         }
 
 
